@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class JumpLineTrigger : MonoBehaviour {
+
+    public int id;
+
+    void OnTriggerEnter(Collider other)
+    {
+        // Only the main player clears the guide; the trigger then disables itself so it fires just
+        // once.
+        if(other.CompareTag("Player") && (other.GetComponent<Player>().PlayerID == GameData.MainPlayerID))
+        {
+            JumpLine.Instance.StopLine(id);
+            gameObject.SetActive(false);
+        }
+    }
+}
