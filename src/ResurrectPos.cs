@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ResurrectPos : MonoBehaviour {
+
+    public static bool bo_Resurrect;
+}
