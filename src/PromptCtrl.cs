@@ -106,8 +106,7 @@ public class PromptCtrl : MonoBehaviour {
         {
             //冒险签到
             Tips2.text = LanguageManager.Array[20][LanguageManager.LanguageID];
-            // obj[5] was already hidden by the loop above.
-            obj[5].SetActive(false);
+            obj[5].SetActive(true);
         }
         else if (TipID > -1)
         {

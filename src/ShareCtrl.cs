@@ -92,6 +92,8 @@ public class ShareCtrl : MonoBehaviour {
 
     void ShowBt()
     {
+        Bt_share.SetActive(true);
+        Bt_shareF.SetActive(true);
         Bt_close.SetActive(true);
     }
 
@@ -167,8 +169,8 @@ public class ShareCtrl : MonoBehaviour {
 
     void ShowScreenShot()
     {
-        // Shrinks to 70% and moves aside at the same time; the close button only appears once the
-        // move finishes.
+        // Shrinks to 70% and moves aside at the same time; the buttons only appear once the move
+        // finishes.
         iTween.ScaleTo(screenSprite.gameObject, iTween.Hash("scale", new Vector3(0.7f, 0.7f, 1f), "ignoretimescale", true, "time", 0.2f, "easetype", iTween.EaseType.linear));
         iTween.MoveTo(screenSprite.gameObject, iTween.Hash("position", new Vector3(-3.91f, -2.08f, -0.1f), "ignoretimescale", true, "islocal", true, "time", 0.2f, "easetype", iTween.EaseType.linear, "oncompletetarget", gameObject, "oncomplete", "ShowBt"));
     }
