@@ -173,7 +173,6 @@ public class Transform : Component
 
 public struct Vector2
 {
-    public float x, y;
     public static Vector2 zero;
 }
 
