@@ -88,7 +88,7 @@ public class Component : Object
     public GameObject gameObject { get; internal set; }
     public Transform transform => gameObject.transform;
     public Animation animation => GetComponent<Animation>();
-    public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
+    public override string name => gameObject.name;
 
     public T GetComponent<T>() => gameObject.GetComponent<T>();
 
