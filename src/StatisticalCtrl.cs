@@ -49,7 +49,7 @@ public class StatisticalCtrl : MonoBehaviour {
             }
             else
             {
-                Bt_adv.SetActive(false);
+                Bt_adv.SetActive(true);
             }
         }
     }

@@ -95,7 +95,7 @@ public class GameTests
         Assert.Empty(GameData.LsMapPiece.Concat(GameData.LsTreasure));
         Run("Statistical Continue", "set GameData.LsLightNum 3", "Player0 off", "open Statistical");
         Assert.Equal(7, PlayerPrefs.GetInt("CollectionNum5", 0));
-        Assert.True(results.Page[1].activeSelf && !results.Page[0].activeSelf);
+        Assert.True(results.Page[1].activeSelf && !results.Page[0].activeSelf && Shown("Bt_adv"));
 
         bool started = false;
         GameEventManager.GameStart += () => started = true;
