@@ -81,12 +81,13 @@ public class ShareCtrl : MonoBehaviour {
     }
 
     /// <summary>
-    /// Resumes normal time and deletes the PNG saved by this opening.
+    /// Resumes normal time and deletes the PNG and the texture made by this opening.
     /// </summary>
     void OnDisable()
     {
         Time.timeScale = 1f;
         File.Delete(filename);
+        Destroy(screenSprite.sprite.texture);
         bo_reward = true;
     }
 
@@ -98,8 +99,8 @@ public class ShareCtrl : MonoBehaviour {
     }
 
     /// <summary>
-    /// Blends t2 onto the bottom-right of t1 using t2's alpha. Needs t2 to be no wider or taller
-    /// than t1, otherwise the indices run outside the arrays.
+    /// Blends t2 onto the bottom-right of t1 using t2's alpha into a new texture and destroys t1.
+    /// Needs t2 to be no wider or taller than t1, otherwise the indices run outside the arrays.
     /// </summary>
     Texture2D CombieTexture(Texture2D t1, Texture2D t2)
     {
@@ -133,6 +134,7 @@ public class ShareCtrl : MonoBehaviour {
         Texture2D tex = new Texture2D(t1.width, t1.height);
         tex.SetPixels32(t1c);
         tex.Apply();
+        Destroy(t1);
 
         byte[] bytes = tex.EncodeToPNG();
         filename = Application.persistentDataPath + "/Screenshot" + a + ".png";
