@@ -10,7 +10,10 @@ public class JumpLineTrigger : MonoBehaviour {
         // once.
         if(other.CompareTag("Player") && (other.GetComponent<Player>().PlayerID == GameData.MainPlayerID))
         {
-            JumpLine.Instance.StopLine(id);
+            foreach (JumpLine line in FindObjectsOfType(typeof(JumpLine)))
+            {
+                line.StopLine(id);
+            }
             gameObject.SetActive(false);
         }
     }

@@ -15,6 +15,8 @@ public class Object
     public virtual string name { get; set; }
 
     public static void Destroy(Object obj) { }
+
+    public static Object[] FindObjectsOfType(Type type) => GameObject.All().Where(o => o.activeSelf).Select(o => o.GetComponent(type)).OfType<Object>().ToArray();
 }
 
 public class GameObject : Object
