@@ -33,7 +33,7 @@ public class ShareCtrl : MonoBehaviour {
     /// <summary>
     /// Increased on every open so each capture gets a new file name.
     /// </summary>
-    public static int a;//for not to save a same texture
+    public static int ScreenshotNum;//for not to save a same texture
 
     private int id1, id2;
 
@@ -48,7 +48,7 @@ public class ShareCtrl : MonoBehaviour {
     {
         // Increase before CombieTexture builds the file name, otherwise the previous PNG would be
         // overwritten.
-        a++;
+        ScreenshotNum++;
         tk2dCM = GameObject.FindGameObjectWithTag("MainCamera").GetComponent<Camera>();
         if (bo_reward)
         {
@@ -137,7 +137,7 @@ public class ShareCtrl : MonoBehaviour {
         Destroy(t1);
 
         byte[] bytes = tex.EncodeToPNG();
-        filename = Application.persistentDataPath + "/Screenshot" + a + ".png";
+        filename = Application.persistentDataPath + "/Screenshot" + ScreenshotNum + ".png";
         File.WriteAllBytes(filename, bytes);
 
         return tex;

@@ -62,7 +62,7 @@ public class GameTests
     {
         ShareCtrl share = GameObject.Find("Share").GetComponent<ShareCtrl>();
         Run("open Share");
-        string file = Application.persistentDataPath + "/Screenshot" + ShareCtrl.a + ".png";
+        string file = Application.persistentDataPath + "/Screenshot" + ShareCtrl.ScreenshotNum + ".png";
         Assert.Equal(0f, Time.timeScale);
         Assert.True(Shown("Bt_share") && Shown("Bt_shareF") && Shown("Bt_close"));
         Assert.True(File.Exists(file));
