@@ -46,7 +46,7 @@ public class ShareCtrl : MonoBehaviour {
 
     void OnEnable()
     {
-        // Increase before CombieTexture builds the file name, otherwise the previous PNG would be
+        // Increase before CombineTexture builds the file name, otherwise the previous PNG would be
         // overwritten.
         ScreenshotNum++;
         tk2dCM = GameObject.FindGameObjectWithTag("MainCamera").GetComponent<Camera>();
@@ -72,7 +72,7 @@ public class ShareCtrl : MonoBehaviour {
         screenSprite.transform.localPosition = new Vector3(-5.69f, -3.2f, -0.1f);
         // The capture is fixed at 1136x640, whatever the screen resolution.
         Texture2D tex2D = CaptureCamera(tk2dCM, new Rect(0, 0, 1136, 640));
-        tex2D = CombieTexture(tex2D, secondSprite);
+        tex2D = CombineTexture(tex2D, secondSprite);
         screenSprite.sprite = Sprite.Create(tex2D, new Rect(0, 0, 1136, 640), Vector2.zero);
         // Pausing the game means every tween from here on needs ignoretimescale, or it would never
         // advance.
@@ -102,7 +102,7 @@ public class ShareCtrl : MonoBehaviour {
     /// Blends t2 onto the bottom-right of t1 using t2's alpha into a new texture and destroys t1.
     /// Needs t2 to be no wider or taller than t1, otherwise the indices run outside the arrays.
     /// </summary>
-    Texture2D CombieTexture(Texture2D t1, Texture2D t2)
+    Texture2D CombineTexture(Texture2D t1, Texture2D t2)
     {
         Color32[] t1c = t1.GetPixels32();
         Color32[] t2c = t2.GetPixels32();
